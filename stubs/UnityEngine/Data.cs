@@ -1,0 +1,189 @@
+// Stand-in for the Unity engine's data services: PlayerPrefs (kept in a JSON file outside the
+// repository), JsonUtility (handed on to System.Text.Json), Resources (PNG files in a Resources
+// folder beside the game) and WWW (reads http://HOST/PATH from the folder $WWW_ROOT/HOST/PATH,
+// since this machine has no network).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Saved in $PLAYERPREFS_FILE, or by default in ~/.config/unity3d/DefaultCompany/BottleGame/prefs.json.
+    /// Every change is written at once.
+    /// </summary>
+    public static class PlayerPrefs
+    {
+        private static Saved saved;
+
+        private class Saved
+        {
+            public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
+            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
+            public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
+        }
+
+        private static string FilePath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("PLAYERPREFS_FILE");
+                return string.IsNullOrEmpty(path)
+                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config", "unity3d", "DefaultCompany", "BottleGame", "prefs.json")
+                    : path;
+            }
+        }
+
+        private static Saved Data
+        {
+            get
+            {
+                if (saved == null)
+                {
+                    saved = File.Exists(FilePath) ? JsonSerializer.Deserialize<Saved>(File.ReadAllText(FilePath)) : new Saved();
+                }
+                return saved;
+            }
+        }
+
+        private static void Write()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
+        }
+
+        public static int GetInt(string key)
+        {
+            return Data.ints.TryGetValue(key, out int value) ? value : 0;
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            Data.ints[key] = value;
+            Write();
+        }
+
+        public static float GetFloat(string key)
+        {
+            return Data.floats.TryGetValue(key, out float value) ? value : 0;
+        }
+
+        public static void SetFloat(string key, float value)
+        {
+            Data.floats[key] = value;
+            Write();
+        }
+
+        public static string GetString(string key)
+        {
+            return Data.strings.TryGetValue(key, out string value) ? value : "";
+        }
+
+        public static void SetString(string key, string value)
+        {
+            Data.strings[key] = value;
+            Write();
+        }
+
+        public static void DeleteAll()
+        {
+            saved = new Saved();
+            Write();
+        }
+    }
+
+    public static class JsonUtility
+    {
+        private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
+
+        public static string ToJson(object obj)
+        {
+            return JsonSerializer.Serialize(obj, obj.GetType(), Options);
+        }
+
+        public static T FromJson<T>(string json)
+        {
+            return JsonSerializer.Deserialize<T>(json, Options);
+        }
+    }
+
+    public static class Resources
+    {
+        /// <summary>Resources/PATH.png beside the game; null when there is none.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            string file = Path.Combine(Path.GetDirectoryName(typeof(Resources).Assembly.Location), "Resources", path + ".png");
+            if (typeof(T) != typeof(Sprite) || !File.Exists(file))
+            {
+                return null;
+            }
+            Texture2D texture = new Texture2D(1, 1) { name = Path.GetFileName(path) };
+            Png.Load(File.ReadAllBytes(file), texture);
+            return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)) as T;
+        }
+    }
+
+    internal static class Png
+    {
+        /// <summary>Gives the texture the width and height of the PNG's header.</summary>
+        internal static bool Load(byte[] data, Texture2D texture)
+        {
+            byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+            if (data.Length < 24 || !data.AsSpan(0, 8).SequenceEqual(signature))
+            {
+                return false;
+            }
+            texture.width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
+            texture.height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// A download: http://HOST/PATH is read from $WWW_ROOT/HOST/PATH, the setting being read at each
+    /// request. With no setting or no such file, error is set and text is empty.
+    /// </summary>
+    public class WWW
+    {
+        private readonly byte[] bytes = new byte[0];
+
+        public WWW(string url)
+        {
+            string root = Environment.GetEnvironmentVariable("WWW_ROOT");
+            Uri uri;
+            if (string.IsNullOrEmpty(root) || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+            {
+                error = "Cannot resolve destination host";
+            }
+            else
+            {
+                string file = Path.Combine(root, uri.Host, uri.AbsolutePath.TrimStart('/'));
+                if (File.Exists(file))
+                {
+                    bytes = File.ReadAllBytes(file);
+                }
+                else
+                {
+                    error = "404 Not Found";
+                }
+            }
+            isDone = true;
+        }
+
+        public bool isDone { get; private set; }
+
+        public string error { get; private set; }
+
+        public string text
+        {
+            get { return Encoding.UTF8.GetString(bytes); }
+        }
+
+        public void LoadImageIntoTexture(Texture2D texture)
+        {
+            Png.Load(bytes, texture);
+        }
+    }
+}
