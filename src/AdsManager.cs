@@ -65,6 +65,10 @@ public class AdsManager : MonoBehaviour
         rewardBasedVideo.OnAdClosed += HandleRewardBasedVideoClosed;
         // Called when the ad click caused the user to leave the application.
         rewardBasedVideo.OnAdLeavingApplication += HandleRewardBasedVideoLeftApplication;
+
+        this.RequestBannerFacebook();
+        this.RequestInterstitialFacebook();
+        this.RequestRewardBasedVideo();
     }
 
     public void loadCrossadSystemData()

@@ -86,8 +86,8 @@ public class GifsController : MonoBehaviour
                 player.texture = gif7[0];
                 break;
             case 8:
-                playingGif = gif7;
-                player.texture = gif7[0];
+                playingGif = gif8;
+                player.texture = gif8[0];
                 break;
             default:
                 playingGif = gif1;
