@@ -126,46 +126,54 @@ public static class Player
     public static string Show()
     {
         StringBuilder shown = new StringBuilder();
-        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>())
+        foreach (GameObject g in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
         {
-            int depth = 0;
-            for (Transform t = g.transform.parent; t != null; t = t.parent)
-            {
-                depth++;
-            }
-            shown.Append(new string(' ', 2 * depth) + g.name);
-            Text text = g.GetComponent<Text>();
-            Image image = g.GetComponent<Image>();
-            SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
-            RawImage raw = g.GetComponent<RawImage>();
-            Button button = g.GetComponent<Button>();
-            if (text != null)
-            {
-                shown.Append(" \"" + text.text + "\"");
-            }
-            if (image != null && image.sprite)
-            {
-                shown.Append(" sprite=" + image.sprite.name);
-            }
-            if (sprite != null && sprite.sprite)
-            {
-                shown.Append(" sprite=" + sprite.sprite.name);
-            }
-            if (raw != null && raw.texture)
-            {
-                shown.Append(" texture=" + raw.texture.name);
-            }
-            if (image != null && !image.enabled)
-            {
-                shown.Append(" (hidden)");
-            }
-            if (button != null && !button.interactable)
-            {
-                shown.Append(" (not interactable)");
-            }
-            shown.Append('\n');
+            Show(g, "", shown);
         }
         return shown.ToString();
+    }
+
+    private static void Show(GameObject g, string indent, StringBuilder shown)
+    {
+        shown.Append(indent + g.name);
+        Text text = g.GetComponent<Text>();
+        Image image = g.GetComponent<Image>();
+        SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
+        RawImage raw = g.GetComponent<RawImage>();
+        Button button = g.GetComponent<Button>();
+        if (text != null)
+        {
+            shown.Append(" \"" + text.text + "\"");
+        }
+        if (image != null && image.sprite)
+        {
+            shown.Append(" sprite=" + image.sprite.name);
+        }
+        if (sprite != null && sprite.sprite)
+        {
+            shown.Append(" sprite=" + sprite.sprite.name);
+        }
+        if (raw != null && raw.texture)
+        {
+            shown.Append(" texture=" + raw.texture.name);
+        }
+        if (image != null && !image.enabled)
+        {
+            shown.Append(" (hidden)");
+        }
+        if (button != null && !button.interactable)
+        {
+            shown.Append(" (not interactable)");
+        }
+        shown.Append('\n');
+        for (int i = 0; i < g.transform.childCount; i++)
+        {
+            GameObject child = g.transform.GetChild(i).gameObject;
+            if (child.activeSelf)
+            {
+                Show(child, indent + "  ", shown);
+            }
+        }
     }
 
     private static bool Target(string name, out GameObject target)

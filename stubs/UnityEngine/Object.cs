@@ -291,6 +291,16 @@ namespace UnityEngine
             angle += axis.z * degrees;
         }
 
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
         public void SetParent(Transform newParent)
         {
             if (parent != null)
