@@ -75,7 +75,7 @@ public class LoadOpenBoxCanvas : MonoBehaviour
     {
         boxImage.sprite = boxesImages[1];
         boxCapImage.sprite = boxesCaps[1];
-
+        openBoxManager.boxSelected = boxes.caja_azul;
     }
 
     private void SetCajaRoja(bool periodic = true)
