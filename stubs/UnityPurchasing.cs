@@ -179,7 +179,10 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>For tests only: the store stays unpaid and free unless a test says otherwise.</summary>
+    /// <summary>
+    /// For tests only: the store stays unpaid and free unless a test says otherwise. A restart of the
+    /// game (Host.Start) keeps what the test set.
+    /// </summary>
     public static class TestStore
     {
         internal static bool approve;

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -23,6 +24,8 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("WWW_ROOT", null);
         Console.SetOut(output);
         PlayerPrefs.DeleteAll();
+        TestStore.ApprovePurchases(false);
+        TestStore.SetPrice(0);
         Player.Start();
     }
 

@@ -19,11 +19,11 @@ namespace UnityEngine
     {
         /// <summary>
         /// Starts the game afresh, as a new process would: every static value of the game is
-        /// cleared (the saved PlayerPrefs stay), then scene 0 is built.
+        /// cleared (the saved PlayerPrefs and a test's store settings stay), then scene 0 is built.
         /// </summary>
         public static void Start(params (string name, Action build)[] scenes)
         {
-            foreach (Type type in typeof(Host).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+            foreach (Type type in typeof(Host).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && t != typeof(Purchasing.TestStore)))
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
                 {
