@@ -92,7 +92,7 @@ public class LoadInterstitialAD : MonoBehaviour
         string[] lines = file.Split('\n');
 
         //Pasamos las líneas de información genérica que no nos interesan en este caso
-        int count = 3;
+        int count = 4;
         int total = lines.Length;
 
         bool fin = count >= total;
