@@ -75,17 +75,8 @@ public class BoxTests : GameTest
     [Fact]
     public void StoreOpensFromSplashAndGameAndGoesBack()
     {
-        Do("wait 0.5", "click Store", "wait 1");
-        Assert.Equal("StoreScene", Scene);
-        Do("click Back", "wait 1");
-        Assert.Equal("SplashScene", Scene);
-        Play();
-        Do("click Store", "wait 1");
-        Assert.Equal("StoreScene", Scene);
-        Do("click Back", "wait 1");
-        Assert.Equal("GameScene", Scene);
-        Do("click Store", "wait 1", "key Escape", "wait 1");
-        Assert.Equal("SplashScene", Scene);
+        Do("wait 0.5");
+        AssertOpensAndGoesBack("Store", "StoreScene");
     }
 
     [Fact]

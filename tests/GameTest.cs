@@ -75,6 +75,27 @@ public abstract class GameTest : IDisposable
         Assert.Equal("GameScene", Scene);
     }
 
+    /// <summary>
+    /// The button opens the scene from the splash and from the game; Back returns to where it came
+    /// from, Escape to the splash.
+    /// </summary>
+    protected static void AssertOpensAndGoesBack(string button, string scene)
+    {
+        foreach (string from in new[] { "SplashScene", "GameScene" })
+        {
+            Do("click " + button, "wait 1");
+            Assert.Equal(scene, Scene);
+            Do("click Back", "wait 1");
+            Assert.Equal(from, Scene);
+            if (from == "SplashScene")
+            {
+                Play();
+            }
+        }
+        Do("click " + button, "wait 1", "key Escape", "wait 1");
+        Assert.Equal("SplashScene", Scene);
+    }
+
     /// <summary>A plain tap throws the default bottle one full turn: it lands standing.</summary>
     protected static void ThrowStanding()
     {

@@ -17,17 +17,11 @@ public class InventoryTests : GameTest
     [Fact]
     public void InventoryOpensFromSplashAndGameAndGoesBack()
     {
-        Do("wait 0.5", "click Inventory", "wait 1");
-        Assert.Equal("InventoryScene", Scene);
-        Do("click Back", "wait 1");
-        Assert.Equal("SplashScene", Scene);
+        Do("wait 0.5");
+        AssertOpensAndGoesBack("Inventory", "InventoryScene");
         Play();
-        Do("click Inventory", "wait 1", "click Back", "wait 1");
-        Assert.Equal("GameScene", Scene);
         Do("click Inventory", "wait 1", "click Play", "wait 1");
         Assert.Equal("GameScene", Scene);
-        Do("click Inventory", "wait 1", "key Escape", "wait 1");
-        Assert.Equal("SplashScene", Scene);
     }
 
     [Fact]

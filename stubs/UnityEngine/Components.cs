@@ -41,7 +41,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class SpriteRenderer : Renderer

@@ -256,7 +256,6 @@ namespace UnityEngine
                 if (load.progress >= 0.9f && load.allowSceneActivation)
                 {
                     load.progress = 1;
-                    load.isDone = true;
                     pendingScene = load.scene;
                 }
             }
@@ -353,7 +352,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape
     }
 
@@ -463,8 +461,6 @@ namespace UnityEngine
         internal int scene;
 
         public float progress { get; internal set; }
-
-        public bool isDone { get; internal set; }
 
         public bool allowSceneActivation { get; set; } = true;
     }

@@ -38,11 +38,6 @@ namespace UnityEngine
         {
             return new Vector3(v.x, v.y, 0);
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ")";
-        }
     }
 
     public struct Vector3
@@ -100,11 +95,6 @@ namespace UnityEngine
         {
             return a + (b - a) * t;
         }
-
-        public override string ToString()
-        {
-            return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")";
-        }
     }
 
     public struct Quaternion
@@ -158,29 +148,14 @@ namespace UnityEngine
             return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
         }
 
-        public static bool operator ==(Color x, Color y)
-        {
-            return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-        }
-
-        public static bool operator !=(Color x, Color y)
-        {
-            return !(x == y);
-        }
-
         public override bool Equals(object o)
         {
-            return o is Color c && this == c;
+            return o is Color c && (c.r, c.g, c.b, c.a) == (r, g, b, a);
         }
 
         public override int GetHashCode()
         {
             return (r, g, b, a).GetHashCode();
-        }
-
-        public override string ToString()
-        {
-            return "RGBA(" + r.ToString("0.00") + ", " + g.ToString("0.00") + ", " + b.ToString("0.00") + ", " + a.ToString("0.00") + ")";
         }
     }
 

@@ -33,15 +33,7 @@ namespace UnityEngine
 
         public static void Destroy(Object o)
         {
-            if (o is GameObject g)
-            {
-                Engine.Destroy(g);
-            }
-            else if (o is Component c && c)
-            {
-                c.destroyed = true;
-                c.gameObject.components.Remove(c);
-            }
+            Engine.Destroy((GameObject)o);
         }
 
         /// <summary>
