@@ -147,11 +147,11 @@ public static class Player
         }
         if (image != null && image.sprite)
         {
-            shown.Append(" sprite=" + image.sprite.name);
+            shown.Append(" sprite=" + Name(image.sprite));
         }
         if (sprite != null && sprite.sprite)
         {
-            shown.Append(" sprite=" + sprite.sprite.name);
+            shown.Append(" sprite=" + Name(sprite.sprite));
         }
         if (raw != null && raw.texture)
         {
@@ -174,6 +174,12 @@ public static class Player
                 Show(child, indent + "  ", shown);
             }
         }
+    }
+
+    /// <summary>A downloaded sprite has no name: its size stands for it.</summary>
+    private static string Name(Sprite sprite)
+    {
+        return string.IsNullOrEmpty(sprite.name) ? sprite.texture.width + "x" + sprite.texture.height : sprite.name;
     }
 
     private static bool Target(string name, out GameObject target)
