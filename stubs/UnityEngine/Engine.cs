@@ -219,7 +219,7 @@ namespace UnityEngine
                     Call(script, "Start");
                 }
             }
-            foreach (Rigidbody2D body in objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody2D>()).ToList())
+            foreach (Rigidbody2D body in Active<Rigidbody2D>())
             {
                 body.Step(Time.deltaTime);
             }
@@ -337,9 +337,13 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Running()
         {
-            return objects.Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<MonoBehaviour>())
-                .Where(s => s.enabled).ToList();
+            return Active<MonoBehaviour>().Where(s => s.enabled).ToList();
+        }
+
+        /// <summary>The components of type T on the objects active now.</summary>
+        private static List<T> Active<T>()
+        {
+            return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
         }
     }
 
