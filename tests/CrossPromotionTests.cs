@@ -34,12 +34,23 @@ public class CrossPromotionTests : GameTest
         Environment.SetEnvironmentVariable("WWW_ROOT", root);
     }
 
-    /// <summary>A PNG header of the given width, as wide as it is high.</summary>
+    /// <summary>
+    /// An image header of the given width: a PNG as wide as it is high, or for a .jpg a JPEG (a
+    /// segment, then its frame header) half as high.
+    /// </summary>
     private static void Image(string root, string name, int size)
     {
-        byte[] header = { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 0, 0, 0, 0, 0 };
-        BitConverter.GetBytes(size).Reverse().ToArray().CopyTo(header, 16);
-        BitConverter.GetBytes(size).Reverse().ToArray().CopyTo(header, 20);
+        byte[] header;
+        if (name.EndsWith(".jpg"))
+        {
+            header = new byte[] { 0xFF, 0xD8, 0xFF, 0xE0, 0, 4, 0, 0, 0xFF, 0xC0, 0, 11, 8, 0, (byte)(size / 2), 0, (byte)size, 1, 1, 0x11, 0 };
+        }
+        else
+        {
+            header = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 0, 0, 0, 0, 0 };
+            BitConverter.GetBytes(size).Reverse().ToArray().CopyTo(header, 16);
+            BitConverter.GetBytes(size).Reverse().ToArray().CopyTo(header, 20);
+        }
         File.WriteAllBytes(Path.Combine(root, "images.adhost.example", name), header);
     }
 
@@ -75,7 +86,8 @@ public class CrossPromotionTests : GameTest
     {
         Serve(Generic + OtherApp + OwnBlock);
         Do("wait 0.5");
-        Assert.Equal(40, Width(Find("Interstitial").GetComponent<SpriteRenderer>()));
+        Texture2D banner = Find("Interstitial").GetComponent<SpriteRenderer>().sprite.texture;
+        Assert.Equal((40, 20), (banner.width, banner.height));
         Do("click Interstitial");
         Assert.Contains("OpenURL: market://details?id=com.mine.one", output.ToString());
         Do("key Escape", "wait 1");

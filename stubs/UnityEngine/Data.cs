@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's data services: PlayerPrefs (kept in a JSON file outside the
 // repository), JsonUtility (handed on to System.Text.Json), Resources (PNG files in a Resources
 // folder beside the game) and WWW (reads http://HOST/PATH from the folder $WWW_ROOT/HOST/PATH,
-// since this machine has no network).
+// since this machine has no network; its images are PNG or JPEG).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -141,6 +141,32 @@ namespace UnityEngine
         }
     }
 
+    internal static class Jpeg
+    {
+        /// <summary>
+        /// Gives the texture the width and height of the JPEG's frame header (a SOFn marker), walking
+        /// the segments that come before it.
+        /// </summary>
+        internal static bool Load(byte[] data, Texture2D texture)
+        {
+            if (data.Length < 4 || data[0] != 0xFF || data[1] != 0xD8)
+            {
+                return false;
+            }
+            for (int i = 2; i + 8 < data.Length && data[i] == 0xFF; i += 2 + ((data[i + 2] << 8) | data[i + 3]))
+            {
+                byte marker = data[i + 1];
+                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                {
+                    texture.height = (data[i + 5] << 8) | data[i + 6];
+                    texture.width = (data[i + 7] << 8) | data[i + 8];
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
     /// <summary>
     /// A download: http://HOST/PATH is read from $WWW_ROOT/HOST/PATH, the setting being read at each
     /// request. With no setting or no such file, error is set and text is empty.
@@ -181,9 +207,13 @@ namespace UnityEngine
             get { return Encoding.UTF8.GetString(bytes); }
         }
 
+        /// <summary>Takes a PNG or a JPEG; other data leaves the texture as it was.</summary>
         public void LoadImageIntoTexture(Texture2D texture)
         {
-            Png.Load(bytes, texture);
+            if (!Png.Load(bytes, texture))
+            {
+                Jpeg.Load(bytes, texture);
+            }
         }
     }
 }
