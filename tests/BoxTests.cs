@@ -64,8 +64,10 @@ public class BoxTests : GameTest
         int left = int.Parse(Text("CounterText"));
         int shown = ItemsController.GetCards(int.Parse(SpriteOf("Card").Split('_')[1]));
         Assert.Equal(1, shown);
+        float sun = Find("Sun").transform.rotation.eulerAngles.z;
         Do("click Box", "click Box");
         Assert.Equal((left - 1).ToString(), Text("CounterText"));
+        Assert.Equal(sun + 1, Find("Sun").transform.rotation.eulerAngles.z, 3);
         Do("wait 1");
         OpenBox();
         ThrowStanding();
