@@ -276,8 +276,8 @@ public class LoadCrossadSystem : MonoBehaviour
                 string[] a = splashInterStr.Split('_');
                 string[] g = exitIconStr.Split('_');
 
-                if (s.Length == 2) splashhinter = str2bool(s[1]);
-                if (a.Length == 2) splashicons = str2bool(a[1]);
+                if (s.Length == 2) splashicons = str2bool(s[1]);
+                if (a.Length == 2) splashhinter = str2bool(a[1]);
                 if (g.Length == 2) exiticons = str2bool(g[1]);
                 Debug.Log("splashinter " + splashhinter + "-splashicon "+ splashicons + "-exiticons"+exiticons);
             }

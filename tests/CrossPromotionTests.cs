@@ -109,6 +109,21 @@ public class CrossPromotionTests : GameTest
     }
 
     [Fact]
+    public void TheFirstSwitchShowsTheSplashIconsAndTheSecondOpensTheInterstitial()
+    {
+        string rest = Generic.Substring(Generic.IndexOf('\n') + 1);
+        Serve("s_true-i_false-e_false\n" + rest);
+        Do("wait 0.5");
+        Assert.Equal("SplashScene", Scene);
+        Assert.Equal(11, Width(Find("CrossAd").GetComponent<LoadCrossadSystem>().icon1));
+
+        Serve("s_false-i_true-e_false\n" + rest);
+        Player.Start();
+        Do("wait 0.5");
+        Assert.Equal("InterstitialScene", Scene);
+    }
+
+    [Fact]
     public void WithoutAPromotionFileTheSplashGoesOnPlain()
     {
         foreach (bool folder in new[] { false, true })
