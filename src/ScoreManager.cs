@@ -70,8 +70,9 @@ public class ScoreManager : MonoBehaviour
             PlayerPrefsData.SaveRatingWindowShowed();
         }
 
-        // Moves the reward back and scales it to zero first, so a landing during an earlier float
-        // restarts the animation.
+        // Stops an earlier float and moves the reward back and scales it to zero first, so a
+        // landing during an earlier float restarts the animation.
+        LeanTween.cancel(_rewardImage.gameObject);
         ResetRewardPosition();
         ShowReward();
     }

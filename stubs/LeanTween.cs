@@ -1,6 +1,6 @@
 // Stand-in for LeanTween, the tweening library (no registry serves it): scale, move, moveLocalY and
 // rotate move their target over the time given, frame by frame, run by a hidden object kept
-// across scenes. rotate turns BY the given degrees about z.
+// across scenes. rotate turns BY the given degrees about z; cancel stops an object's tweens.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -89,6 +89,15 @@ public class LeanTween : MonoBehaviour
             rectTrans.Rotate(Vector3.forward, to * t - turned);
             turned = to * t;
         });
+    }
+
+    /// <summary>Stops every tween on the object, without calling their onComplete.</summary>
+    public static void cancel(GameObject gameObject)
+    {
+        if (runner)
+        {
+            runner.tweens.RemoveAll(tween => tween.target && tween.target.gameObject == gameObject);
+        }
     }
 
     private static LTDescr Add(Component target, float time, Action<float> apply)
