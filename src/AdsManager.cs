@@ -110,6 +110,7 @@ public class AdsManager : MonoBehaviour
     public void RequestInterstitialFacebook()
     {
         // Create an interstitial's instance
+        if (interstitialFacebook != null) interstitialFacebook.Dispose();
         interstitialFacebook = new AudienceNetwork.InterstitialAd(interstitialFBId);
 
         // Registrarlo en el método por si hay algún error (lanza la alternativa de Admob)
@@ -171,6 +172,7 @@ public class AdsManager : MonoBehaviour
     public void RequestInterstitial()
     {
         string adUnitId = interstitialId;
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new GoogleMobileAds.Api.InterstitialAd(adUnitId);
         // Called when an ad request has successfully loaded.
         interstitial.OnAdLoaded += HandleInterstitialLoaded;

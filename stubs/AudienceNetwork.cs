@@ -51,5 +51,10 @@ namespace AudienceNetwork
         {
             return state.Show(() => interstitialAdDidClose?.Invoke());
         }
+
+        public void Dispose()
+        {
+            state.Release();
+        }
     }
 }

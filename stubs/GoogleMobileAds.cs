@@ -85,6 +85,11 @@ namespace GoogleMobileAds.Api
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
         }
+
+        public void Destroy()
+        {
+            state.Release();
+        }
     }
 
     public class RewardBasedVideoAd

@@ -33,18 +33,32 @@ internal class ServiceCallbacks : MonoBehaviour
     }
 }
 
-/// <summary>An ad that fills a frame after it is asked for, and is used up when shown.</summary>
+/// <summary>
+/// An ad that fills a frame after it is asked for, and is used up when shown; a released ad no
+/// longer fills.
+/// </summary>
 internal class AdState
 {
     internal bool loaded;
+    private bool released;
 
     internal void Load(Action onLoaded)
     {
         ServiceCallbacks.Later(() =>
         {
+            if (released)
+            {
+                return;
+            }
             loaded = true;
             onLoaded();
         });
+    }
+
+    internal void Release()
+    {
+        released = true;
+        loaded = false;
     }
 
     internal bool Show(Action onShown)
