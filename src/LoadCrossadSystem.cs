@@ -139,6 +139,7 @@ public class LoadCrossadSystem : MonoBehaviour
         WWW www = new WWW(url); //Sets up www server where your image is found
         yield return www; //Waiting the server's response
         www.LoadImageIntoTexture(texture); //when we received what we need, set what we received to the empty texture
+        www.Dispose();
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)); //Supports texture2D to sprite conversion
         holder.sprite = image; //Displays Sprite to RenderImage specified
         holder.GetComponent<WebLauncher>().URL = "market://details?id="+referredApp;
@@ -163,6 +164,7 @@ public class LoadCrossadSystem : MonoBehaviour
 
         //Then i'll get the specific info if the data wasn't recovered
         getDataWithSpecificInfo(www.text);
+        www.Dispose();
         adsManager.loadCrossadSystemData();
 
         if (!GlobalStateData.Instance.interstitialShown && splashhinter)

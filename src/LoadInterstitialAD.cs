@@ -57,6 +57,7 @@ public class LoadInterstitialAD : MonoBehaviour
 
         //Then i'll get the specific info if the data wasn't recovered
         getDataWithSpecificInfo(www.text);
+        www.Dispose();
 
         //We config the object wich represents the banner
         StartCoroutine(downloadImg("http://images.adhost.example/" + sInter + ".jpg", interstitial, referredAppIcon1));
@@ -69,6 +70,7 @@ public class LoadInterstitialAD : MonoBehaviour
         WWW www = new WWW(url); //Sets up www server where your image is found
         yield return www; //Waiting the server's response
         www.LoadImageIntoTexture(texture); //when we received what we need, set what we received to the empty texture
+        www.Dispose();
         Sprite image = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f)); //Supports texture2D to sprite conversion
         holder.sprite = image; //Displays Sprite to RenderImage specified
         holder.GetComponent<WebLauncher>().URL = "market://details?id=" + referredApp;

@@ -173,7 +173,7 @@ namespace UnityEngine
     /// </summary>
     public class WWW
     {
-        private readonly byte[] bytes = new byte[0];
+        private byte[] bytes = new byte[0];
 
         public WWW(string url)
         {
@@ -214,6 +214,12 @@ namespace UnityEngine
             {
                 Jpeg.Load(bytes, texture);
             }
+        }
+
+        /// <summary>Lets go of the downloaded data.</summary>
+        public void Dispose()
+        {
+            bytes = new byte[0];
         }
     }
 }
