@@ -139,15 +139,14 @@ public class OpenBox : MonoBehaviour
     }
 
     /// <summary>
-    /// The five tier percentages add up to 100, so every roll picks a tier. crazyQty is 20 and is
-    /// used here only as a percentage.
+    /// The five tier percentages add up to 100, so every roll picks a tier.
     /// </summary>
     private void SetAmarillaOdds()
     {
         SetRewards(2, 3, 4);
 
         classicOdds = 75;
-        crazyOdds = crazyQty;
+        crazyOdds = 20;
         weirdOdds = 5;
         legendOdds = 0;
         luxuryOdds = 0;
@@ -159,7 +158,7 @@ public class OpenBox : MonoBehaviour
 
         classicOdds = 0;
         crazyOdds = 75;
-        weirdOdds = crazyQty;
+        weirdOdds = 20;
         legendOdds = 5;
         luxuryOdds = 0;
     }
@@ -171,7 +170,7 @@ public class OpenBox : MonoBehaviour
         classicOdds = 0;
         crazyOdds = 0;
         weirdOdds = 75;
-        legendOdds = crazyQty;
+        legendOdds = 20;
         luxuryOdds = 5;
     }
 
@@ -271,8 +270,7 @@ public class OpenBox : MonoBehaviour
     /// </summary>
     private int FindReward(int qty, int minId)
     {
-        var random = 0;
-        random = UnityEngine.Random.Range(1, qty + 1);
+        var random = UnityEngine.Random.Range(1, qty + 1);
 
         ItemsController.AddCards(random - 1 + minId, 1);
 
