@@ -108,7 +108,7 @@ public class DailyBoxManager : MonoBehaviour
     void SetBoxAvailable()
     {
         _bIsAvailable = true;
-        _fillImage.fillAmount = ((float)_currentScore / (float)_necessaryScore);
+        _fillImage.fillAmount = (float)_currentScore / _necessaryScore;
     }
 
     void SetBoxOpenable()
@@ -131,7 +131,7 @@ public class DailyBoxManager : MonoBehaviour
         _currentScore = Mathf.Min(_currentScore, _necessaryScore);
         PlayerPrefsData.SaveDailyBoxScore(_currentScore);
         _scoreText.text = _currentScore + "/" + _necessaryScore;
-        _fillImage.fillAmount = (float)_currentScore / (float)_necessaryScore;
+        _fillImage.fillAmount = (float)_currentScore / _necessaryScore;
         if (_currentScore >= _necessaryScore)
         {
             SetBoxOpenable();
