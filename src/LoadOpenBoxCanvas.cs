@@ -78,11 +78,11 @@ public class LoadOpenBoxCanvas : MonoBehaviour
         openBoxManager.boxSelected = boxes.caja_azul;
     }
 
-    private void SetCajaRoja(bool periodic = true)
+    private void SetCajaRoja(bool daily = true)
     {
         boxImage.sprite = boxesImages[2];
         boxCapImage.sprite = boxesCaps[2];
-        openBoxManager.boxSelected = periodic ? boxes.caja_diaria : boxes.caja_roja;
+        openBoxManager.boxSelected = daily ? boxes.caja_diaria : boxes.caja_roja;
     }
 
     private void SetCajaVerde()
