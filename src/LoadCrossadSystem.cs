@@ -274,13 +274,13 @@ public class LoadCrossadSystem : MonoBehaviour
                 Debug.Log("Configuring first line "+exitIconStr);
 
                 //Ahora separamos los booleanos para tener su valor
-                string[] s = splashIconStr.Split('_');
-                string[] a = splashInterStr.Split('_');
-                string[] g = exitIconStr.Split('_');
+                string[] splashIconParts = splashIconStr.Split('_');
+                string[] splashInterParts = splashInterStr.Split('_');
+                string[] exitIconParts = exitIconStr.Split('_');
 
-                if (s.Length == 2) splashicons = str2bool(s[1]);
-                if (a.Length == 2) splashhinter = str2bool(a[1]);
-                if (g.Length == 2) exiticons = str2bool(g[1]);
+                if (splashIconParts.Length == 2) splashicons = str2bool(splashIconParts[1]);
+                if (splashInterParts.Length == 2) splashhinter = str2bool(splashInterParts[1]);
+                if (exitIconParts.Length == 2) exiticons = str2bool(exitIconParts[1]);
                 Debug.Log("splashinter " + splashhinter + "-splashicon "+ splashicons + "-exiticons"+exiticons);
             }
             else
