@@ -31,7 +31,7 @@ public static class ItemsController
         // granted again.
         if (PlayerPrefsData.GetLoadItems() != string.Empty)
         {
-            // ... Solo cargan datos locales, no resets.
+            // Solo cargan datos locales, no resets.
             Items loadedItems = JsonUtility.FromJson<Items>(PlayerPrefsData.GetLoadItems());
 
             loadedCards = loadedItems.cardsFound;
@@ -43,7 +43,7 @@ public static class ItemsController
             // Primera vez: Crear objeto vacío
             Items newItems = new Items();
 
-            // ... Inicialización de listas (Cartas, Mesas, Fondos) ...
+            // Inicialización de listas (Cartas, Mesas, Fondos)
             newItems.cardsFound = new List<int>(85);
             // One slot per card id, 0 to 84, matching the tier offsets used in OpenBox.
             for (int i = 0; i < 85; i++) newItems.cardsFound.Add(0);
